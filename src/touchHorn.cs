@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// Horn button: dims and plays the clip on touch down, restores and stops on release.
+/// </summary>
+public class touchHorn : MonoBehaviour
+{
+    public Camera Camra;// Ray Cast touch camera
+    RaycastHit hit; // physics raycast hit
+    Ray myRay;
+    public Touch touch;
+    int myTouchCount;
+    public AudioClip adio;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            touch = Input.GetTouch(i);
+			if (Input.GetTouch(i).phase == TouchPhase.Began)
+			{
+				myRay = Camra.ScreenPointToRay (touch.position);
+
+				// hit is only refreshed on Began, so the release check reuses the hit from the
+				// touch that started.
+				if (Physics.Raycast (myRay, out hit) && hit.collider.gameObject == gameObject) {
+
+					gameObject.GetComponent<SpriteRenderer> ().color = new Color (1f, 1f, 1f, 0.3f);
+					GetComponent<AudioSource> ().PlayOneShot (adio);
+
+				}
+			}
+			if (Input.GetTouch(i).phase == TouchPhase.Ended)
+			{
+				// The null check covers a release with no earlier successful raycast.
+				if (hit.collider != null && hit.collider.gameObject == gameObject)
+				{
+					gameObject.GetComponent<SpriteRenderer>().color = new  Color(1f, 1f, 1f, 1f);
+
+					GetComponent<AudioSource>().Stop();
+				}
+			}
+        }
+    }
+}
