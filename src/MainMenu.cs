@@ -91,5 +91,6 @@ public class MainMenu : MonoBehaviour
 		}
 	public void SendFeedbackMail ()
 	{
+		Application.OpenURL ("mailto:YOUR_EMAIL?subject=Feedback");
 	}
 }

@@ -38,6 +38,7 @@ string subject = "Train Rush Simulator 2018";
  
      public void OniOSTextSharingClick()
      {
+          Application.OpenURL("mailto:?subject=" + System.Uri.EscapeDataString(subject) + "&body=" + System.Uri.EscapeDataString(body));
      }
 
 public void RateUs()
