@@ -118,9 +118,9 @@ static class Program
 		for (int r = 0; r < 3; r++) {
 			routes[r] = Make ("Route " + r, 0, 0).transform;
 			foreach (var z in stops[r])
-				Trigger (Make ("Waypoint", 0, 0, routes[r]), z, 4);
+				Trigger (Make ("Waypoint", 0, 0, routes[r]), z, 1);
 		}
-		var sign = Trigger (Make ("Stop Sign", 0, 0, null, "sign"), 12, 4);
+		var sign = Trigger (Make ("Stop Sign", 0, 0, null, "sign"), 12, 1);
 		Make ("Sign Board", 0, 0, sign.transform).AddComponent<Animation> ();
 		Trigger (Make ("Station", 0, 0, null, "indi"), 35, 6);
 		var platform = Make ("Platform", 3, 0);
@@ -187,11 +187,12 @@ static class Program
 		});
 	}
 
-	static GameObject Trigger (GameObject obj, float z, float width)
+	/// <summary>A trigger across the road at z, depth units long.</summary>
+	static GameObject Trigger (GameObject obj, float z, float depth)
 	{
 		obj.transform.position = new Vector3 (0, 0, z);
 		var box = obj.AddComponent<Collider> ();
-		(box.size, box.isTrigger) = (new Vector3 (width, 4, width == 4 ? 1 : width), true);
+		(box.size, box.isTrigger) = (new Vector3 (6, 4, depth), true);
 		return obj;
 	}
 
