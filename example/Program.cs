@@ -160,11 +160,11 @@ static class Program
 			if (i < 500)
 				Input.AddTouch (At (race), i == 0 ? TouchPhase.Began : TouchPhase.Stationary);
 			if (i == 100 || i == 110)
-				Input.AddTouch (At (horn), i == 100 ? TouchPhase.Began : TouchPhase.Ended);
+				Input.AddTouch (At (horn), i == 100 ? TouchPhase.Began : TouchPhase.Ended, 1);
 			if (i == 150 || i == 151)
-				Input.AddTouch (At (cam), i == 150 ? TouchPhase.Began : TouchPhase.Ended);
+				Input.AddTouch (At (cam), i == 150 ? TouchPhase.Began : TouchPhase.Ended, 1);
 			if (i == 200 || i == 201)
-				Input.AddTouch (At (gear), i == 200 ? TouchPhase.Began : TouchPhase.Ended);
+				Input.AddTouch (At (gear), i == 200 ? TouchPhase.Began : TouchPhase.Ended, 1);
 		}, i => {
 			if (i % 100 == 99)
 				Console.WriteLine ($"[{Time.time:F2} s] Accelerator {(i < 500 ? "held" : "released")}: speed {PlayerPrefs.GetFloat ("speed"):F2}, engine pitch {engine.pitch:F2}, bus at {bus.transform.position} heading for waypoint {route.waypoint}");
@@ -176,7 +176,7 @@ static class Program
 				Console.WriteLine ($"Gear toggled: \"gearState\" {PlayerPrefs.GetInt ("gearState")}, sprite {Array.FindIndex (gears, g => g.activeSelf)} shown");
 			if (PlayerPrefs.GetInt ("TotalEarning") != earning) {
 				earning = PlayerPrefs.GetInt ("TotalEarning");
-				Console.WriteLine ($"Stop sign passed: earnings {earning}, {xps.text}");
+				Console.WriteLine ($"Stop sign passed: total earnings {earning}, {xps.text}");
 			}
 			if (PlayerPrefs.GetInt ("gameC") != stations) {
 				stations = PlayerPrefs.GetInt ("gameC");

@@ -98,8 +98,8 @@ public class GameOver : MonoBehaviour {
 	
 		totalEarning = PlayerPrefs.GetInt ("TotalEarning") + PlayerPrefs.GetInt ("Earning");
 		timeTxt.transform.GetComponent<TextMesh>().text = (PlayerPrefs.GetInt ("Timeee")+"sec").ToString();
-		earningTxt.transform.GetComponent<TextMesh>().text = (PlayerPrefs.GetInt ("TotalEarning")).ToString();
-		totalEarningTxt.transform.GetComponent<TextMesh>().text = " $ " + PlayerPrefs.GetInt ("TotalEarning");
+		earningTxt.transform.GetComponent<TextMesh>().text = (PlayerPrefs.GetInt ("Earning")).ToString();
+		totalEarningTxt.transform.GetComponent<TextMesh>().text = " $ " + totalEarning;
 
 	}
 

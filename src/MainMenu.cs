@@ -68,7 +68,7 @@ public class MainMenu : MonoBehaviour
 		if (mhit.collider.gameObject == feedbackButton.gameObject)
 			{
 				GetComponent<AudioSource> ().PlayOneShot (adio);
-				exitDialog.transform.GetComponent<Animation>().Play();
+				SendFeedbackMail ();
 			}	
 		if (mhit.collider.gameObject == exitDialogYesButton.gameObject)
 			{

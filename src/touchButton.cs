@@ -40,6 +40,7 @@ public class touchButton : MonoBehaviour
         if (PlayerPrefs.GetInt("change") == 1 && PlayerPrefs.GetInt("Vehicle") > 4)
         {
             mapcam.gameObject.SetActive(false);
+            StopCoroutine("wait");
             StartCoroutine("wait");
         }
         for (int i = 0; i < Input.touchCount; i++)

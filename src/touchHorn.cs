@@ -28,9 +28,11 @@ public class touchHorn : MonoBehaviour
 			{
 				myRay = Camra.ScreenPointToRay (touch.position);
 
-				// hit is only refreshed on Began, so the release check reuses the hit from the
-				// touch that started.
-				if (Physics.Raycast (myRay, out hit) && hit.collider.gameObject == gameObject) {
+				// hit and the finger are kept only from a touch that starts here, for that finger's
+				// release.
+				if (Physics.Raycast (myRay, out RaycastHit began) && began.collider.gameObject == gameObject) {
+					hit = began;
+					myTouchCount = touch.fingerId;
 
 					gameObject.GetComponent<SpriteRenderer> ().color = new Color (1f, 1f, 1f, 0.3f);
 					GetComponent<AudioSource> ().PlayOneShot (adio);
@@ -39,9 +41,10 @@ public class touchHorn : MonoBehaviour
 			}
 			if (Input.GetTouch(i).phase == TouchPhase.Ended)
 			{
-				// The null check covers a release with no earlier successful raycast.
-				if (hit.collider != null && hit.collider.gameObject == gameObject)
+				// The null check covers a release with no touch held on the button.
+				if (hit.collider != null && hit.collider.gameObject == gameObject && touch.fingerId == myTouchCount)
 				{
+					hit = new RaycastHit ();
 					gameObject.GetComponent<SpriteRenderer>().color = new  Color(1f, 1f, 1f, 1f);
 
 					GetComponent<AudioSource>().Stop();

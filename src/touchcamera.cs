@@ -28,17 +28,20 @@ public class touchcamera : MonoBehaviour
             {
                 myRay = Camra.ScreenPointToRay(touch.position);
 
-                if (Physics.Raycast(myRay, out hit) && hit.collider.gameObject == gameObject)
+                if (Physics.Raycast(myRay, out RaycastHit began) && began.collider.gameObject == gameObject)
                 {
+                    hit = began;
+                    myTouchCount = touch.fingerId;
 
                     gameObject.GetComponent<SpriteRenderer>().color = new  Color(1f, 1f, 1f, 0.3f);
                 }
             }
 			if (Input.GetTouch(i).phase == TouchPhase.Ended)
 			{
-				// Uses the hit stored on Began, so a release elsewhere still counts if the touch
-				// started here.
-				if (hit.collider != null && hit.collider.gameObject == gameObject) {
+				// Uses the hit stored on Began, so a release elsewhere still counts if the same
+				// finger's touch started here.
+				if (hit.collider != null && hit.collider.gameObject == gameObject && touch.fingerId == myTouchCount) {
+					hit = new RaycastHit ();
 
 					gameObject.GetComponent<SpriteRenderer> ().color = new Color (1f, 1f, 1f, 1f);///reset buttons
 					// Values outside 0..5, such as 3 or 8 set by the bus triggers, only advance if

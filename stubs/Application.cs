@@ -38,6 +38,7 @@ namespace UnityEngine
 	{
 		public Vector2 position;
 		public TouchPhase phase;
+		public int fingerId;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -57,7 +58,7 @@ namespace UnityEngine
 		public static bool GetKey (KeyCode key) => keys.Contains (key);
 
 		/// <summary>For the host: input of the next frame.</summary>
-		public static void AddTouch (Vector2 position, TouchPhase phase) => touches.Add (new Touch { position = position, phase = phase });
+		public static void AddTouch (Vector2 position, TouchPhase phase, int fingerId = 0) => touches.Add (new Touch { position = position, phase = phase, fingerId = fingerId });
 		public static void Click (Vector3 position)
 		{
 			mousePosition = position;

@@ -101,7 +101,8 @@ namespace UnityEngine
 		}
 
 		public void StartCoroutine (IEnumerator routine) => Engine.Start (this, routine);
-		public void StartCoroutine (string methodName) => StartCoroutine ((IEnumerator)GetType ().GetMethod (methodName, Members).Invoke (this, null));
+		public void StartCoroutine (string methodName) => Engine.Start (this, (IEnumerator)GetType ().GetMethod (methodName, Members).Invoke (this, null), methodName);
+		public void StopCoroutine (string methodName) => Engine.Stop (this, methodName);
 		public static void Destroy (GameObject obj) => Engine.Destroy (obj);
 	}
 
@@ -168,6 +169,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator body;
+			public string name;
 			public int frame;
 			public double time, realtime;
 		}
@@ -252,12 +254,14 @@ namespace UnityEngine
 			routines.RemoveAll (r => r.owner.gameObject == obj);
 		}
 
-		internal static void Start (MonoBehaviour owner, IEnumerator body)
+		internal static void Start (MonoBehaviour owner, IEnumerator body, string name = null)
 		{
-			var routine = new Routine { owner = owner, body = body };
+			var routine = new Routine { owner = owner, body = body, name = name };
 			routines.Add (routine);
 			Step (routine);
 		}
+
+		internal static void Stop (MonoBehaviour owner, string name) => routines.RemoveAll (r => r.owner == owner && r.name == name);
 
 		static void Step (Routine routine)
 		{

@@ -44,6 +44,24 @@ public class ControlTests : EngineTest
 	}
 
 	[Fact]
+	public void HornStopsOnlyWhenItsOwnFingerLifts ()
+	{
+		var horn = Button ("Horn", 0, 0);
+		var other = Button ("Accelerator", 5, 0);
+		var sound = horn.AddComponent<AudioSource> ();
+		var script = horn.AddComponent<touchHorn> ();
+		(script.Camra, script.adio) = (hud, new AudioClip ());
+		Frames (1, () => Touch (other, TouchPhase.Began, 0));
+		Frames (1, () => { Touch (other, TouchPhase.Stationary, 0); Touch (horn, TouchPhase.Began, 1); });
+		Frames (1, () => { Touch (other, TouchPhase.Ended, 0); Touch (horn, TouchPhase.Stationary, 1); });
+		Assert.True (sound.isPlaying);
+		Frames (1, () => { Touch (other, TouchPhase.Began, 0); Touch (horn, TouchPhase.Stationary, 1); });
+		Frames (1, () => { Touch (other, TouchPhase.Stationary, 0); Touch (horn, TouchPhase.Ended, 1); });
+		Assert.False (sound.isPlaying);
+		Assert.Equal (1, horn.GetComponent<SpriteRenderer> ().color.a);
+	}
+
+	[Fact]
 	public void BrakeHeldLowersSpeedToRestAndPitchToIdle ()
 	{
 		var engine = Make ("cab1").AddComponent<AudioSource> ();
@@ -69,6 +87,19 @@ public class ControlTests : EngineTest
 		PlayerPrefs.SetInt ("cam", 8);
 		Press (button);
 		Assert.Equal (8, PlayerPrefs.GetInt ("cam"));
+	}
+
+	[Fact]
+	public void ReleasingAnotherFingerAfterACameraTapLeavesTheView ()
+	{
+		var button = Button ("Camera", 0, 0);
+		var other = Button ("Accelerator", 5, 0);
+		button.AddComponent<touchcamera> ().Camra = hud;
+		Frames (1, () => Touch (other, TouchPhase.Began, 0));
+		Frames (1, () => { Touch (other, TouchPhase.Stationary, 0); Touch (button, TouchPhase.Began, 1); });
+		Frames (1, () => { Touch (other, TouchPhase.Stationary, 0); Touch (button, TouchPhase.Ended, 1); });
+		Frames (1, () => Touch (other, TouchPhase.Ended, 0));
+		Assert.Equal (1, PlayerPrefs.GetInt ("cam"));
 	}
 
 	[Fact]

@@ -55,7 +55,7 @@ public abstract class EngineTest
 		}
 	}
 
-	protected static void Touch (GameObject button, TouchPhase phase) => Input.AddTouch (new Vector2 (button.transform.position.x, button.transform.position.y), phase);
+	protected static void Touch (GameObject button, TouchPhase phase, int finger = 0) => Input.AddTouch (new Vector2 (button.transform.position.x, button.transform.position.y), phase, finger);
 
 	protected static void Click (GameObject button) => Frames (1, () => Input.Click (button.transform.position));
 

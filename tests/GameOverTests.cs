@@ -33,12 +33,13 @@ public class GameOverTests : EngineTest
 	{
 		PlayerPrefs.SetInt ("Timeee", 42);
 		PlayerPrefs.SetInt ("TotalEarning", 600);
+		PlayerPrefs.SetInt ("Earning", 150);
 		var screen = BuildGameOver ("LevelComplete", 3, 3);
 		Assert.Equal (4, PlayerPrefs.GetInt ("UnlockedLevel"));
 		Assert.True (screen.levelComplete.GetComponent<Animation> ().isPlaying);
 		Assert.Equal ("42sec", Text (screen.timeTxt));
-		Assert.Equal ("600", Text (screen.earningTxt));
-		Assert.Equal (" $ 600", Text (screen.totalEarningTxt));
+		Assert.Equal ("150", Text (screen.earningTxt));
+		Assert.Equal (" $ 750", Text (screen.totalEarningTxt));
 		Click (screen.nextButton);
 		Assert.Equal (4, PlayerPrefs.GetInt ("Level"));
 		Assert.Equal ("Level4", Engine.loadedScene);
