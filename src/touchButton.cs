@@ -16,7 +16,7 @@ public class touchButton : MonoBehaviour
     public GameObject[] gearPositions;
     public GameObject pauseDialog;
 
-    int myTouchCount;
+    int myTouchIndex;
     public AudioClip adio;
     // Use this for initialization
     void Start()
@@ -53,9 +53,9 @@ public class touchButton : MonoBehaviour
                 {
                     // Remembers which touch index began on a collider, so only that same finger's
                     // release triggers a button.
-                    myTouchCount = i;
+                    myTouchIndex = i;
                 }
-                if (myTouchCount == i && touch.phase == TouchPhase.Ended)
+                if (myTouchIndex == i && touch.phase == TouchPhase.Ended)
                 {
                     if (hit.collider.name == "pause")
                     {

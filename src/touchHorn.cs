@@ -9,7 +9,7 @@ public class touchHorn : MonoBehaviour
     RaycastHit hit; // physics raycast hit
     Ray myRay;
     public Touch touch;
-    int myTouchCount;
+    int myFingerId;
     public AudioClip adio;
 
     // Use this for initialization
@@ -32,7 +32,7 @@ public class touchHorn : MonoBehaviour
 				// release.
 				if (Physics.Raycast (myRay, out RaycastHit began) && began.collider.gameObject == gameObject) {
 					hit = began;
-					myTouchCount = touch.fingerId;
+					myFingerId = touch.fingerId;
 
 					gameObject.GetComponent<SpriteRenderer> ().color = new Color (1f, 1f, 1f, 0.3f);
 					GetComponent<AudioSource> ().PlayOneShot (adio);
@@ -42,7 +42,7 @@ public class touchHorn : MonoBehaviour
 			if (Input.GetTouch(i).phase == TouchPhase.Ended)
 			{
 				// The null check covers a release with no touch held on the button.
-				if (hit.collider != null && hit.collider.gameObject == gameObject && touch.fingerId == myTouchCount)
+				if (hit.collider != null && hit.collider.gameObject == gameObject && touch.fingerId == myFingerId)
 				{
 					hit = new RaycastHit ();
 					gameObject.GetComponent<SpriteRenderer>().color = new  Color(1f, 1f, 1f, 1f);

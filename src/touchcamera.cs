@@ -9,7 +9,7 @@ public class touchcamera : MonoBehaviour
     RaycastHit hit; // physics raycast hit
     Ray myRay;
     public Touch touch;
-    int myTouchCount;
+    int myFingerId;
     public AudioClip adio;
     // Use this for initialization
     void Start()
@@ -31,7 +31,7 @@ public class touchcamera : MonoBehaviour
                 if (Physics.Raycast(myRay, out RaycastHit began) && began.collider.gameObject == gameObject)
                 {
                     hit = began;
-                    myTouchCount = touch.fingerId;
+                    myFingerId = touch.fingerId;
 
                     gameObject.GetComponent<SpriteRenderer>().color = new  Color(1f, 1f, 1f, 0.3f);
                 }
@@ -40,7 +40,7 @@ public class touchcamera : MonoBehaviour
 			{
 				// Uses the hit stored on Began, so a release elsewhere still counts if the same
 				// finger's touch started here.
-				if (hit.collider != null && hit.collider.gameObject == gameObject && touch.fingerId == myTouchCount) {
+				if (hit.collider != null && hit.collider.gameObject == gameObject && touch.fingerId == myFingerId) {
 					hit = new RaycastHit ();
 
 					gameObject.GetComponent<SpriteRenderer> ().color = new Color (1f, 1f, 1f, 1f);///reset buttons
