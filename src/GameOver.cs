@@ -97,8 +97,8 @@ public class GameOver : MonoBehaviour {
 
 	
 		totalEarning = PlayerPrefs.GetInt ("TotalEarning") + PlayerPrefs.GetInt ("Earning");
-		timeTxt.transform.GetComponent<TextMesh>().text = (PlayerPrefs.GetInt ("Timeee")+"sec").ToString();
-		earningTxt.transform.GetComponent<TextMesh>().text = (PlayerPrefs.GetInt ("Earning")).ToString();
+		timeTxt.transform.GetComponent<TextMesh>().text = PlayerPrefs.GetInt ("Timeee")+"sec";
+		earningTxt.transform.GetComponent<TextMesh>().text = PlayerPrefs.GetInt ("Earning").ToString();
 		totalEarningTxt.transform.GetComponent<TextMesh>().text = " $ " + totalEarning;
 
 	}

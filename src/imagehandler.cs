@@ -13,13 +13,13 @@ public class imagehandler : MonoBehaviour {
 		// Integer Random.Range excludes the upper bound, so index is 0..Length-1; with nothing
 		// tagged "1" it is 0 and the next line throws.
 		index = Random.Range (0, images.Length);
-		currentimage = images [(index)];
+		currentimage = images [index];
 		currentimage.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 0);
 
 		Debug.Log(currentimage.name);
 		for (int i = 0; i < images.Length; i++) {
 			// Must follow the tag search, which skips inactive objects.
-			images [i].SetActive (i == (index));
+			images [i].SetActive (i == index);
 				}
 	}
 	// Update is called once per frame
