@@ -9,7 +9,7 @@ public class touchButton : MonoBehaviour
 {
     public GameObject carsrpite;
     public Camera Camra;// Ray Cast touch camera
-    public Camera mapcam;// Ray Cast touch camera
+    public Camera mapcam;// map view camera
     RaycastHit hit; // physics raycast hit
     Ray myRay;
     public Touch touch;

@@ -10,7 +10,7 @@ public class waypoints : MonoBehaviour
 {
     public float speed = 2.0f;
     int pathCounter;
-    private float inc = 0.3f;
+    private float rayHeight = 0.3f;
     public int waypoint = 0;
     private Transform target;
     public Transform next0;
@@ -54,7 +54,7 @@ public class waypoints : MonoBehaviour
         // waypoint must stay below the route's child count or GetChild throws.
         temp = target.GetChild(waypoint).transform;
         // The ray starts 0.3 units up to clear the ground, and reaches 500 units ahead.
-        if (Physics.Raycast(transform.position + Vector3.up * inc, transform.forward, out hit, 500))
+        if (Physics.Raycast(transform.position + Vector3.up * rayHeight, transform.forward, out hit, 500))
         {
             // Any of these tags or mesh names ahead makes the bus brake instead of steering.
             if (hit.collider.tag == "Collider" || hit.collider.tag == "Traffic" || hit.collider.tag == "truck" || hit.collider.tag == "back" || hit.collider.name == "polySurface5" || hit.collider.name == "polySurface26" || hit.collider.name == "polySurface6" || hit.collider.name == "apolySurface27")
